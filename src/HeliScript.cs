@@ -250,7 +250,7 @@ public class HeliScript : MonoBehaviour
 
                 if (GamePlayValues.isAccelerometerConrtol)
                 {
-                    rotation = Mathf.Lerp(rotation, accelerometerController.accelero.y, Time.deltaTime);
+                    rotation = Mathf.Lerp(rotation, -accelerometerController.accelero.y, Time.deltaTime);
                 }
                 else
                 {
@@ -268,7 +268,7 @@ public class HeliScript : MonoBehaviour
 
                 if (GamePlayValues.isAccelerometerConrtol)
                 {
-                    rotation = Mathf.Lerp(rotation, accelerometerController.accelero.y, Time.deltaTime);
+                    rotation = Mathf.Lerp(rotation, -accelerometerController.accelero.y, Time.deltaTime);
                 }
                 else
                 {

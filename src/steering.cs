@@ -156,7 +156,7 @@ public class steering : MonoBehaviour {
 
 	void OnDrag(Vector2  touch )
 	{
-		angle2=GetAngleOfLineBetweenTwoPoints (new Vector2(stx+steeringRect.width/2.0f,Screen.height-sty-steeringRect.height/2.0f),p1);
+		angle2=GetAngleOfLineBetweenTwoPoints (new Vector2(stx+steeringRect.width/2.0f,Screen.height-sty-steeringRect.height/2.0f),touch);
 		if (total > maxRotation)
 			total = maxRotation;
 		if (total < -maxRotation)

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Settings and results of the level in play, shared by its scripts.
+/// </summary>
+public class GamePlayValues {
+
+	public static bool isAccelerometerConrtol;
+	public static bool isLevelFailed;
+	public static bool islevelCompleted;
+}
