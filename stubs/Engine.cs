@@ -121,7 +121,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class Engine
 	{
-		public const float frameTime = 0.02f;
+		const float frameTime = 0.02f;
 		internal static readonly List<Object> objects = new List<Object>();
 		internal static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();
 		static readonly List<(MonoBehaviour owner, IEnumerator routine, double at, int frame)> coroutines = new List<(MonoBehaviour, IEnumerator, double, int)>();
