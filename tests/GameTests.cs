@@ -193,7 +193,7 @@ public class GameTests
 		Engine.Step();
 		Drag(400 + 288, 240);
 		Assert.Equal(1, scene.joystick.GetPosition().x, 4);
-		Assert.Equal(new Vector3(3, -100, 0).x, scene.joystick.transform.position.x, 4);
+		Assert.Equal(3, scene.joystick.transform.position.x, 4);
 		Input.mouseHeld = false;
 		Engine.Step();
 		Assert.Equal(0, scene.joystick.GetPosition().magnitude);
