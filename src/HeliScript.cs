@@ -347,8 +347,8 @@ public class HeliScript : MonoBehaviour
             brakePoint = true;
         }
 
-        // A landing counts only when sp, which is fwd*2 and not kph, is below 50.
-        if (other.gameObject.tag == "LandingPoint" && sp < 50f)
+        // A landing counts only below 50 kph; sp holds fwd*2, which shows as sp*30 kph.
+        if (other.gameObject.tag == "LandingPoint" && sp * 30 < 50f)
         {	
             Brake = true;
 

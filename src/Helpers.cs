@@ -23,8 +23,8 @@ public class Helpers {
 
 	public static  UnityEngine.Object[] FindMultipleObjects(string name, Type type)
 	{
-		UnityEngine.Object[] obj = new UnityEngine.Object[100];
 		UnityEngine.Object[] objs = Resources.FindObjectsOfTypeAll(type) as UnityEngine.Object[];
+		UnityEngine.Object[] obj = new UnityEngine.Object[objs.Length];
 		int i = 0;
 		foreach(UnityEngine.Object ofs in objs)
 		{
@@ -34,6 +34,7 @@ public class Helpers {
 				i++;
 			}
 		}
+		Array.Resize(ref obj, i);
 		if (obj.Length == 0) {
 			return null;
 		} else {

@@ -333,6 +333,7 @@ public class GameTests
 		Assert.Null(Helpers.Find("Nowhere", typeof(GameObject)));
 		GameObject second = new GameObject("Bus1");
 		UnityEngine.Object[] found = Helpers.FindMultipleObjects("Bus1", typeof(GameObject));
-		Assert.Equal(new UnityEngine.Object[] { scene.buses[0], second, null }, found[..3]);
+		Assert.Equal(new UnityEngine.Object[] { scene.buses[0], second }, found);
+		Assert.Null(Helpers.FindMultipleObjects("Nowhere", typeof(GameObject)));
 	}
 }
