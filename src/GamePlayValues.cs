@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class GamePlayValues {
 
-	public static bool isAccelerometerConrtol;
+	public static bool isAccelerometerControl;
 	public static bool isLevelFailed;
 	public static bool islevelCompleted;
 }

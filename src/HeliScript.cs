@@ -38,13 +38,13 @@ public class HeliScript : MonoBehaviour
     public GameObject FwdRevButton;
     bool Brake;
     bool brakePoint;
-    private float rotation;
+    private float climbRate;
     private int score;
     private int levelNo;
     private bool completed;
     private float sp;
-    private float nmbr = 0.2f;
-    private int a;
+    private float accelerationRate = 0.2f;
+    private int levelEndCount;
 
 
     /// <summary>
@@ -99,7 +99,7 @@ public class HeliScript : MonoBehaviour
             {
                 // Eases fwd toward 1 at a rate of throttle*dt*0.2 and stops once fwd passes the
                 // throttle. For example, throttle 1 at dt 0.02 closes 0.4% of the gap per step.
-                fwd = Mathf.Lerp(fwd, 1, accel.value * Time.deltaTime * nmbr);
+                fwd = Mathf.Lerp(fwd, 1, accel.value * Time.deltaTime * accelerationRate);
                 if (!brakePoint || distanceToGround > 1f)
                 {
                     FwdRevButton.SetActive(false);
@@ -191,7 +191,7 @@ public class HeliScript : MonoBehaviour
                     iTween.RotateTo(HeliMesh.gameObject, iTween.Hash("y",-5,"time",4,"easetype",iTween.EaseType.easeOutExpo,"islocal",true));        
 
                 }
-                if (GamePlayValues.isAccelerometerConrtol)
+                if (GamePlayValues.isAccelerometerControl)
                 {
                     transform.Rotate(0, Mathf.Lerp(0, 10f * accelerometerController.accelero.x / fwd, Time.deltaTime), 0);
                     Debug.Log("its working");
@@ -215,7 +215,7 @@ public class HeliScript : MonoBehaviour
 
                 }
 
-                if (GamePlayValues.isAccelerometerConrtol)
+                if (GamePlayValues.isAccelerometerControl)
                 {
                     transform.Rotate(0, Mathf.Lerp(0, 10f * accelerometerController.accelero.x / fwd, Time.deltaTime), 0);
                     Debug.Log("its working");
@@ -248,17 +248,17 @@ public class HeliScript : MonoBehaviour
                 }
 
 
-                if (GamePlayValues.isAccelerometerConrtol)
+                if (GamePlayValues.isAccelerometerControl)
                 {
-                    rotation = Mathf.Lerp(rotation, -accelerometerController.accelero.y, Time.deltaTime);
+                    climbRate = Mathf.Lerp(climbRate, -accelerometerController.accelero.y, Time.deltaTime);
                 }
                 else
                 {
-                    // rotation eases toward -1, so the descent per step builds up gradually toward
+                    // climbRate eases toward -1, so the descent per step builds up gradually toward
                     // 1/6 unit.
-                    rotation = Mathf.Lerp(rotation, -1f, Time.deltaTime);
+                    climbRate = Mathf.Lerp(climbRate, -1f, Time.deltaTime);
                 }
-                transform.Translate(0, rotation / 6, 0);     
+                transform.Translate(0, climbRate / 6, 0);     
             }
             else if (canFly && (accelerometerController.accelero.y < -0.1f || moveJoystick.GetPosition().y < -0.1f) && (distanceToGround > 1 || speed > 30) && forwardDirection == true && accel.value != 0)
             {
@@ -266,15 +266,15 @@ public class HeliScript : MonoBehaviour
 
                 iTween.RotateTo(HeliObject.gameObject, iTween.Hash("x",-20,"time",2f,"easetype",iTween.EaseType.easeInOutQuad,"islocal",true));
 
-                if (GamePlayValues.isAccelerometerConrtol)
+                if (GamePlayValues.isAccelerometerControl)
                 {
-                    rotation = Mathf.Lerp(rotation, -accelerometerController.accelero.y, Time.deltaTime);
+                    climbRate = Mathf.Lerp(climbRate, -accelerometerController.accelero.y, Time.deltaTime);
                 }
                 else
                 {
-                    rotation = Mathf.Lerp(rotation, 1f, Time.deltaTime);
+                    climbRate = Mathf.Lerp(climbRate, 1f, Time.deltaTime);
                 }
-                transform.Translate(0, rotation / 6, 0);     
+                transform.Translate(0, climbRate / 6, 0);     
             }
             else
             {
@@ -335,12 +335,12 @@ public class HeliScript : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         Debug.Log("Triigered." + "GameObject Enter: " + other.gameObject.name);
-        // a is shared with Complete, so whichever of failing or completing fires first blocks the
-        // other and any repeat.
-        if (other.gameObject.name == "Daylight Simple Water" && a == 0)
+        // levelEndCount is shared with Complete, so whichever of failing or completing fires first
+        // blocks the other and any repeat.
+        if (other.gameObject.name == "Daylight Simple Water" && levelEndCount == 0)
         {
             StartCoroutine("LevelFailed");
-            a++;
+            levelEndCount++;
         }
 		if (other.gameObject.tag == "BrakePoint")
         {
@@ -358,12 +358,12 @@ public class HeliScript : MonoBehaviour
     }
 
 	void Complete(){
-		if (a == 0) {
+		if (levelEndCount == 0) {
 			levelCompletedSound.Play ();
 			speed = 0;
 			Debug.Log ("completed");
 			StartCoroutine ("LevelCompleted");
-			a++;
+			levelEndCount++;
 		}
 	}
 

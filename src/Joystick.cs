@@ -107,11 +107,11 @@ public class Joystick : MonoBehaviour
 		
 		Ray ray = _camera.ScreenPointToRay(touch);
 		
-		float hit;
-		plane.Raycast(ray,out hit);
+		float distance;
+		plane.Raycast(ray,out distance);
 		
 		// The grab offset keeps the knob from snapping its centre to the finger while dragging.
-		v3Offset = transform.position - ray.GetPoint(hit);
+		v3Offset = transform.position - ray.GetPoint(distance);
 			
 		transform.position = oldPosition;
 	
@@ -121,14 +121,14 @@ public class Joystick : MonoBehaviour
 	{
 		Ray ray = _camera.ScreenPointToRay(touch);
 		
-		float hit;
-		plane.Raycast(ray,out hit);
+		float distance;
+		plane.Raycast(ray,out distance);
 		
-		Vector3 pos = ray.GetPoint(hit);
+		Vector3 pos = ray.GetPoint(distance);
 		
-		Vector3 newPostion = pos + v3Offset;
+		Vector3 newPosition = pos + v3Offset;
 		
-		Vector3 direction = newPostion - oldPosition;
+		Vector3 direction = newPosition - oldPosition;
 			
 		// For example, with radius 3, dragging 6 units right stops the knob 3 units right, and
 		// GetPosition x becomes 1.

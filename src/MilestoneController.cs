@@ -8,22 +8,22 @@ public class MilestoneController : MonoBehaviour {
 	public Sprite mailestoneSprite;
 	public GameObject indicationPanel;
 	public Text scoreText;
-	private SpriteRenderer milestoneSprite;
+	private SpriteRenderer milestoneRenderer;
 	private int levelNo;
 	public AudioSource milestonePassSound;
 	public AudioSource AllmilestonePassSound;
 	public static int noOfPassedMilestones;
 	/// <summary>
-	/// a blocks re-scoring for 2 s after a pass, so repeated enter events from one crossing score
-	/// only once.
+	/// recentPasses blocks re-scoring for 2 s after a pass, so repeated enter events from one
+	/// crossing score only once.
 	/// </summary>
-	int a;
+	int recentPasses;
 	int score;
 
 	// Use this for initialization
 	void Start () {
 		noOfPassedMilestones = 0;
-		milestoneSprite = GetComponent<SpriteRenderer> ();
+		milestoneRenderer = GetComponent<SpriteRenderer> ();
 	
 	}
 
@@ -36,14 +36,14 @@ public class MilestoneController : MonoBehaviour {
 		
 		void OnTriggerEnter (Collider col)
 		{
-			if(col.gameObject.CompareTag("Target") && a == 0){
+			if(col.gameObject.CompareTag("Target") && recentPasses == 0){
 				milestonePassSound.Play();
 				score = PlayerPrefs.GetInt ("Score");
 				// Each milestone adds 100 to the persisted score.
 				score += 100;
 				PlayerPrefs.SetInt ("Score", score);
 				noOfPassedMilestones ++ ;
-				milestoneSprite.sprite = mailestonePassedSprite;
+				milestoneRenderer.sprite = mailestonePassedSprite;
 				levelNo = PlayerPrefs.GetInt ("levelNumber");
 				Debug.Log("noOfPassedMilestones : "+ noOfPassedMilestones);
 				// The count is static, shared by all milestones and reset by every Start. The
@@ -51,14 +51,14 @@ public class MilestoneController : MonoBehaviour {
 				if (noOfPassedMilestones == 3) {
 				StartCoroutine("ShowIndication");
 				}	
-				a++;
+				recentPasses++;
 				StartCoroutine("ZeroValue");
 			}
 		}
 
 	IEnumerator ZeroValue(){
 		yield return new WaitForSeconds (2f);
-		a = 0;
+		recentPasses = 0;
 	}
 
 	IEnumerator ShowIndication()

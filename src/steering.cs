@@ -5,8 +5,8 @@ using System;
 /// and springs back to centre on release.
 /// </summary>
 public class steering : MonoBehaviour {
-	public	delegate void deledation(float f);
-	public static event deledation onrotated;
+	public	delegate void RotationHandler(float f);
+	public static event RotationHandler onrotated;
 	public Camera orthoCamera;
 	bool flag;
 	private bool isMouseUp;

@@ -13,7 +13,7 @@ public class GameTests
 	public GameTests()
 	{
 		Engine.Reset();
-		GamePlayValues.isAccelerometerConrtol = GamePlayValues.isLevelFailed = GamePlayValues.islevelCompleted = false;
+		GamePlayValues.isAccelerometerControl = GamePlayValues.isLevelFailed = GamePlayValues.islevelCompleted = false;
 		PlayerControlSwitcher.collisionOccurred = FuelController.fuelCollected = false;
 		ItemSelectionScript.startCounter = 0;
 		scene = GameScene.Load();
@@ -87,7 +87,7 @@ public class GameTests
 	[Fact]
 	public void TheTiltClimbsAndTurnsWithTiltControl()
 	{
-		GamePlayValues.isAccelerometerConrtol = true;
+		GamePlayValues.isAccelerometerControl = true;
 		StartFlying(200);
 		Input.acceleration = new Vector3(-0.5f, -0.5f, 0);
 		Engine.Step(100);
