@@ -142,7 +142,6 @@ public class HeliScript : MonoBehaviour
             fwd = 0;
         }
 
-        Vector3 fwdD = transform.TransformDirection(Vector3.down);
         // The ray starts at the pivot. If it misses, distanceToGround keeps its previous value.
         if (Physics.Raycast(transform.position, -Vector3.up, out hit))
         {

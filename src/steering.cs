@@ -30,13 +30,11 @@ public class steering : MonoBehaviour {
 	/// </summary>
 	float getX(float valX)
 	{
-		float val = valX / 800.00f;
-		return val * Screen.width;
+		return valX / 800.00f * Screen.width;
 	}
 	float getY(float valY)
 	{
-		float val = valY / 480.00f;
-		return val * Screen.height;
+		return valY / 480.00f * Screen.height;
 	}
 	void Pause(bool val)
 	{
@@ -66,7 +64,6 @@ public class steering : MonoBehaviour {
 			return;
 		}
 		Ray ray;
-		int ct = Input.touchCount;
 		ray = orthoCamera.ScreenPointToRay(Input.mousePosition);
 		
 		
@@ -95,7 +92,7 @@ public class steering : MonoBehaviour {
 			}
 		}else
 		{
-			if(ct==0)
+			if(Input.touchCount==0)
 			{
 				OnUp();
 			}
