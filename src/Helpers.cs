@@ -9,7 +9,7 @@ public class Helpers {
 	/// </summary>
 	public static  UnityEngine.Object Find(string name, Type type)
 	{
-		UnityEngine.Object[] objs = Resources.FindObjectsOfTypeAll(type) as UnityEngine.Object[];
+		UnityEngine.Object[] objs = Resources.FindObjectsOfTypeAll(type);
 
 		foreach(UnityEngine.Object obj in objs)
 		{
@@ -23,22 +23,22 @@ public class Helpers {
 
 	public static  UnityEngine.Object[] FindMultipleObjects(string name, Type type)
 	{
-		UnityEngine.Object[] objs = Resources.FindObjectsOfTypeAll(type) as UnityEngine.Object[];
-		UnityEngine.Object[] obj = new UnityEngine.Object[objs.Length];
+		UnityEngine.Object[] objs = Resources.FindObjectsOfTypeAll(type);
+		UnityEngine.Object[] matches = new UnityEngine.Object[objs.Length];
 		int i = 0;
-		foreach(UnityEngine.Object ofs in objs)
+		foreach(UnityEngine.Object obj in objs)
 		{
-			if(ofs.name == name)
+			if(obj.name == name)
 			{
-				obj[i] = ofs;
+				matches[i] = obj;
 				i++;
 			}
 		}
-		Array.Resize(ref obj, i);
-		if (obj.Length == 0) {
+		Array.Resize(ref matches, i);
+		if (matches.Length == 0) {
 			return null;
 		} else {
-			return obj;
+			return matches;
 		}
 
 	}
